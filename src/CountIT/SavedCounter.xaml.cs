@@ -1,0 +1,14 @@
+using System.Windows;
+using System.Windows.Controls;
+using Microsoft.Phone.Controls;
+
+namespace CountIT
+{
+    public partial class SavedCounter : PhoneApplicationPage
+    {
+        public SavedCounter()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace CountIT
+{
+    public partial class btnUp : UserControl
+    {
+        public btnUp()
+        {
+            InitializeComponent();
+        }
+    }
+}
