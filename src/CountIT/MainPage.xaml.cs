@@ -72,6 +72,7 @@ namespace CountIT
             if (PhoneApplicationService.Current.State.ContainsKey("count"))
             {
                 _click = (int)PhoneApplicationService.Current.State["count"];
+                UpdateDisplay();
             }
             if (PhoneApplicationService.Current.State.ContainsKey("spy"))
             {
@@ -196,7 +197,7 @@ namespace CountIT
         private void btnAppBarSettings(object sender, EventArgs e)
         {
             //Proseguo la navigazione alla pagina delle impostazioni
-            NavigationService.Navigate(new Uri("/Settings.xaml", UriKind.Relative));
+            NavigationService.Navigate(new Uri("/SettingsPage.xaml", UriKind.Relative));
         }
 
         private void GiveFeedback(String soundName)

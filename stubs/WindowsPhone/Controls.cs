@@ -43,7 +43,7 @@ namespace System.Windows.Controls
                     (value == true ? Checked : Unchecked)?.Invoke(this, new RoutedEventArgs());
                 }
             }
-        }
+        } = false;
     }
 
     public class Slider : Control
