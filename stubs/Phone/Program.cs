@@ -25,17 +25,14 @@ var service = PhoneApplicationService.Current;
 var frame = app.RootFrame;
 frame.NavigationFailed += (sender, e) => Console.WriteLine("navigation failed: " + e.Uri);
 service.Launch();
-var start = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Properties", "WMAppManifest.xml")).Descendants("DefaultTask").First();
-frame.Navigate(new Uri("/" + (string)start.Attribute("NavigationPage"), UriKind.Relative));
+var start = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Properties/WMAppManifest.xml")).Descendants("DefaultTask").First();
+frame.Navigate(new Uri("/" + start.Attribute("NavigationPage").Value, UriKind.Relative));
 Show();
 string line;
 while ((line = Console.ReadLine()) != null)
 {
-    var words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-    if (words.Length == 0)
-    {
-        continue;
-    }
+    var words = line.Split(' ', 3);
+    var bar = frame.Page.ApplicationBar;
     var target = words.Length > 1 ? frame.Page.FindName(words[1]) : null;
     if (target is Control { IsEnabled: false })
     {
@@ -63,10 +60,8 @@ while ((line = Console.ReadLine()) != null)
             slider.Value = double.Parse(words[2], CultureInfo.InvariantCulture);
             break;
         case "appbar":
-            ((ApplicationBarMenuItem)frame.Page.ApplicationBar.Buttons[int.Parse(words[1])]).Tap();
-            break;
         case "menu":
-            ((ApplicationBarMenuItem)frame.Page.ApplicationBar.MenuItems[int.Parse(words[1])]).Tap();
+            ((ApplicationBarMenuItem)(words[0] == "menu" ? bar.MenuItems : bar.Buttons)[int.Parse(words[1])]).Tap();
             break;
         case "back" when frame.Pages.Count > 1:
             frame.GoBack();
@@ -123,9 +118,9 @@ void Show()
     }
     var page = frame.Page;
     Console.WriteLine("== " + page.GetType().Name);
-    if (page.ApplicationBar != null)
+    if (page.ApplicationBar is ApplicationBar bar)
     {
-        Console.WriteLine("appbar: " + string.Join(" | ", page.ApplicationBar.Buttons.Concat(page.ApplicationBar.MenuItems).Cast<ApplicationBarMenuItem>().Select(b => b.Text)));
+        Console.WriteLine("appbar: " + string.Join(" | ", bar.Buttons.Concat(bar.MenuItems).Cast<ApplicationBarMenuItem>().Select(b => b.Text)));
     }
     Print(page, "");
     var sounds = AudioManager.soundBank?.Where(s => s.Value.State == SoundState.Playing).ToList() ?? new();
