@@ -59,8 +59,8 @@ while ((line = Console.ReadLine()) != null)
         case "slide" when target is Slider slider:
             slider.Value = double.Parse(words[2], CultureInfo.InvariantCulture);
             break;
-        case "appbar":
-        case "menu":
+        case "appbar" when bar != null:
+        case "menu" when bar != null:
             ((ApplicationBarMenuItem)(words[0] == "menu" ? bar.MenuItems : bar.Buttons)[int.Parse(words[1])]).Tap();
             break;
         case "back" when frame.Pages.Count > 1:
