@@ -41,13 +41,13 @@ namespace ShakeShakeShake
         {
             add
             {
+                if (ShakeDetectedHandler == null) _sensor.CurrentValueChanged += ReadingChanged;
                 ShakeDetectedHandler += value;
-                _sensor.CurrentValueChanged += ReadingChanged;
             }
             remove
             {
                 ShakeDetectedHandler -= value;
-                _sensor.CurrentValueChanged -= ReadingChanged;
+                if (ShakeDetectedHandler == null) _sensor.CurrentValueChanged -= ReadingChanged;
             }
         }
 

@@ -34,5 +34,19 @@ namespace CountIT.Tests
             Assert.Equal(2, shakes);
             detector.Stop();
         }
+
+        [Fact]
+        public void Two_handlers_each_hear_a_shake()
+        {
+            var detector = new AccelerometerSensorShakeDetector();
+            int shakes = 0;
+            detector.ShakeDetected += (sender, e) => shakes++;
+            detector.ShakeDetected += (sender, e) => shakes++;
+            detector.Start();
+
+            Read(0, 0, 0, 1, 1, 0, 0, 0, 0);
+            Assert.Equal(2, shakes);
+            detector.Stop();
+        }
     }
 }
