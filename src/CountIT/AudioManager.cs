@@ -46,9 +46,9 @@ namespace CountIT
 
                 StreamResourceInfo file = Application.GetResourceStream(new Uri(soundDir + soundNames[i, 0], UriKind.Relative));
 
-                SoundEffect bomb = SoundEffect.FromStream(file.Stream);
+                SoundEffect soundEffect = SoundEffect.FromStream(file.Stream);
 
-                soundBank.Add(soundNames[i, 1], bomb.CreateInstance());
+                soundBank.Add(soundNames[i, 1], soundEffect.CreateInstance());
 
             }
 
