@@ -108,9 +108,9 @@ namespace ShakeShakeShake
         }
         private static bool CheckForShake(AccelerometerReading last, AccelerometerReading current, double threshold)
         {
-            double deltaX = Math.Abs((last.Acceleration.X - current.Acceleration.X));
-            double deltaY = Math.Abs((last.Acceleration.Y - current.Acceleration.Y));
-            double deltaZ = Math.Abs((last.Acceleration.Z - current.Acceleration.Z));
+            double deltaX = Math.Abs(last.Acceleration.X - current.Acceleration.X);
+            double deltaY = Math.Abs(last.Acceleration.Y - current.Acceleration.Y);
+            double deltaZ = Math.Abs(last.Acceleration.Z - current.Acceleration.Z);
 
             return (deltaX > threshold && deltaY > threshold) || (deltaX > threshold && deltaZ > threshold) || (deltaY > threshold && deltaZ > threshold);
         }
